@@ -97,6 +97,7 @@ public static class Player {
 		Button("leaderboard", "onLeaderBoard", null, "adsBtn");
 		Button("close", "closeInfo", Make("infoPodl", 0, 4.84683f, -0.519f, null), "SimpleButton");
 		Make("GameCenter", 0, 0, 0, null, "GameCenterAI");
+		Ads();
 	}
 
 	static void Play () {
@@ -118,6 +119,12 @@ public static class Player {
 		Make("subMenu", 0, 0, 0, panel);
 		Button("resume", "onRe", panel, "SimpleButton");
 		Button("newGame", "onLoadNewGame", null, "SimpleButton");
+		Ads();
+	}
+
+	static void Ads () {
+		Make("ChartBoost", 0, 0, 0, null, "ChartBoostAds");
+		Make("ChartBoostAndroid", 0, 0, 0, null, "ChartBoostAds");
 	}
 
 	static void Prefabs () {

@@ -14,11 +14,16 @@ public class GameCenterAI : MonoBehaviour {
 	}
 	
 	public void onShowLeaderBoard () {
-	
+		Social.ShowLeaderboardUI();
 	}
 	
+	/// <summary>
+	/// id is the board.
+	/// </summary>
 	public void onSubmitScore (int id,int score) {
-	
+		Social.ReportScore(score,id.ToString(),(bool success) => {
+			Debug.Log ("score " + score + (success ? " posted to board " : " refused by board ") + id);
+		});
 	}
 	
 }

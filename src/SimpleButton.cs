@@ -86,6 +86,7 @@ public class SimpleButton : MonoBehaviour {
 		}
 		
 		if (gameObject.name == "sound") {
+			updateMute();
 		}
 	}
 	

@@ -14,7 +14,7 @@ public class adsBtn : MonoBehaviour {
 	public void onChartBoost () {
 		Debug.Log ("onChartBoost");
 		GameObject chObj = GameObject.Find("ChartBoost");
-		
+		chObj.SendMessage("showInterstitial");
 	}
 	
 	void onLeaderBoard () {
@@ -28,6 +28,8 @@ public class adsBtn : MonoBehaviour {
 	/// </summary>
 	public void postScoreToLeaderBoard (int id,int score) {
 		GameObject gObj = GameObject.Find("GameCenter");
+		GameCenterAI ai = (GameCenterAI)gObj.GetComponent("GameCenterAI");
+		ai.onSubmitScore(id,score);
 	}
 	void onFaceBook () {
 		Debug.Log ("faceBook");
@@ -36,5 +38,6 @@ public class adsBtn : MonoBehaviour {
 	public void onShowAndroidChartBoost () {
 		Debug.Log ("onChartBoostAndroid");
 		GameObject chObj = GameObject.Find("ChartBoostAndroid");
+		chObj.SendMessage("showInterstitial");
 	}
 }

@@ -133,12 +133,6 @@ public class headAI : MonoBehaviour
 		peachTXT.Commit();
 		strawberryTXT.Commit();
 		
-		// Best streaks are cleared only after they are written to the panel.
-		fruitAI.appleXrate=1;
-		fruitAI.pearXrate=1;
-		fruitAI.peachXrate=1;
-		fruitAI.strawberryXrate=1;
-		
 		headAI par3=(headAI)snake.GetComponent("headAI");
 		Destroy(par3);
 	}

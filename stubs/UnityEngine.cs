@@ -23,7 +23,7 @@ namespace UnityEngine {
 
 		/// <summary>Empties the scene and the engine's clocks, as a new start of the player would.</summary>
 		public static void Reset () {
-			scene.Clear(); kept.Clear(); doomed.Clear(); invokes.Clear(); prefabs.Clear();
+			scene.Clear(); kept.Clear(); doomed.Clear(); invokes.Clear(); prefabs.Clear(); Social.boards.Clear();
 			Time.time = 0; Time.timeScale = 1; AudioListener.volume = 1;
 		}
 
@@ -308,6 +308,22 @@ namespace UnityEngine {
 			float height = 10, width = height * Screen.width / Screen.height;
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x / Screen.width - 0.5f) * width, c.y + (p.y / Screen.height - 0.5f) * height, c.z + p.z);
+		}
+	}
+
+	/// <summary>Stand-in for Game Center behind Unity's Social API: keeps each board's best score.</summary>
+	public static class Social {
+		internal static SortedDictionary<string, long> boards = new SortedDictionary<string, long>();
+
+		public static void ReportScore (long score, string board, Action<bool> callback) {
+			long best;
+			if (!boards.TryGetValue(board, out best) || score > best) boards[board] = score;
+			callback(true);
+		}
+
+		public static void ShowLeaderboardUI () {
+			Console.WriteLine(boards.Count == 0 ? "leaderboard: no scores" : "leaderboard:");
+			foreach (KeyValuePair<string, long> b in boards) Console.WriteLine("  board " + b.Key + ": best " + b.Value);
 		}
 	}
 

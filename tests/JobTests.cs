@@ -60,6 +60,15 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
+	public void J1_the_menu_shows_interstitials_a_second_after_it_opens () {
+		Player.Wait(0.9f);
+		Assert.Equal(0, Count("interstitial"));
+		Player.Wait(0.2f);
+		Assert.Equal(1, Count("interstitial shown by ChartBoost\n"));
+		Assert.Equal(1, Count("interstitial shown by ChartBoostAndroid"));
+	}
+
+	[Fact]
 	public void J2_play_loads_the_play_level_at_full_speed () {
 		Time.timeScale = 0;
 		Player.Tap("play");
@@ -187,6 +196,44 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
+	public void J10_the_failure_screen_posts_scores_counts_up_bonuses_and_shows_ads_on_failures_1_and_4 () {
+		Start();
+		Meet("apple");
+		Meet("apple");
+		Fail();
+		Player.Wait(1.5f);
+		Assert.Equal("300", Text("scoreTXT"));
+		Assert.Equal("2000", Text("appleS"));
+		Player.Wait(3.6f);
+		Assert.Equal("5300", Text("scoreTXT"));
+		Assert.Equal(1, Count("score 5300 posted to board 4"));
+		Assert.Equal(1, Count("score 2 posted to board 2"));
+		Assert.Equal(3, Count("score 1 posted to board"));
+		int[] ads = { Count("interstitial"), 0, 0, 0 };
+		for (int failure = 1; failure < 4; failure++) {
+			Player.Tap("next");
+			Player.Tap("newGame");
+			Countdown();
+			Fail();
+			ads[failure] = Count("interstitial");
+		}
+		Assert.Equal(new[] { 1, 1, 1, 3 }, ads);
+	}
+
+	[Fact]
+	public void A_time_out_failure_credits_the_streaks_the_panel_shows () {
+		Start();
+		Meet("apple");
+		Meet("apple");
+		Obj("life").transform.localScale = new Vector3(0.01f, 1, 1);
+		Player.Wait(2.2f);
+		Assert.Equal("x2", Text("appleTXT"));
+		Player.Wait(5.1f);
+		Assert.Equal(1, Count("score 2 posted to board 2"));
+		Assert.Equal("5300", Text("scoreTXT"));
+	}
+
+	[Fact]
 	public void J11_next_starts_over_and_menu_goes_back () {
 		Start();
 		Player.Tap("right");
@@ -252,6 +299,25 @@ public class JobTests : IDisposable {
 		Assert.Equal(1, Count("open https://www.facebook.com/sampledev"));
 		Assert.Equal(1, Count("open https://play.google.com/store/apps/details?id=com.example.snake"));
 		Assert.Equal(1, Count("open http://sampledev.example"));
+	}
+
+	[Fact]
+	public void J16_the_leaderboard_shows_the_posted_scores () {
+		Start();
+		Fail();
+		Player.Tap("menu");
+		Player.Tap("leaderboard");
+		Assert.Equal(1, Count("board 4: best 4000"));
+		Assert.Equal(1, Count("board 2: best 1"));
+	}
+
+	[Fact]
+	public void The_sound_button_shows_sound_off_when_the_menu_opens_muted () {
+		Player.Tap("sound");
+		Start();
+		Fail();
+		Player.Tap("menu");
+		Assert.Equal(18, ((tk2dSprite)Obj("sound").GetComponent("tk2dSprite")).spriteId);
 	}
 
 	[Fact]
