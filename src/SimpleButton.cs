@@ -263,6 +263,8 @@ public class SimpleButton : MonoBehaviour {
 	
 	void onLoadMenu () {
 		Application.LoadLevel(0);	
+		// Pause can leave timeScale at 0, so it is reset for the menu.
+		Time.timeScale = 1;
 	}
 	
 	/// <summary>

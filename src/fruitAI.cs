@@ -167,9 +167,9 @@ public class fruitAI : MonoBehaviour
 				txr.text="x "+xRate.ToString();
 				txr.Commit();
 				Vector3 sc=life.transform.localScale;
-				// Each hit removes 0.6 of the bar, so two hits from full empty it.
+				// Each dirt hit removes 0.6 of the bar, so two hits from full empty it.
 				sc.x-=0.6f;
-				if(sc.x<0)
+				if(sc.x<0 && type=="dirt")
 				{
 					sc.x=0;
 					if(!gameDef.bLevelFailed)Invoke("onLevelFailed", 0.1f);

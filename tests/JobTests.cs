@@ -174,7 +174,11 @@ public class JobTests : IDisposable {
 		Assert.Equal("x 1", Text("rate"));
 		Assert.Equal(Color.red, ((tk2dSprite)Obj("part4").GetComponent("tk2dSprite")).color);
 		Meet("bush");
-		Assert.Equal(1, Count("sound spider"));
+		// A spider takes no life, so a low bar does not fail the level.
+		Meet("spider");
+		Player.Wait(0.2f);
+		Assert.False(gameDef.bLevelFailed);
+		Assert.Equal(2, Count("sound spider"));
 		Assert.Equal(1, Count("sound lava"));
 		Assert.NotEqual(0, Count("sound grass"));
 	}
@@ -266,6 +270,12 @@ public class JobTests : IDisposable {
 		Assert.Equal(1, Time.timeScale);
 		Player.Wait(0.4f);
 		Assert.Equal(y, panel.localPosition.y, 3);
+		// Back to the menu from the pause panel: the menu runs again.
+		Player.Tap("pause");
+		Player.Wait(0.4f);
+		Obj("pause").SendMessage("onLoadMenu");
+		Player.Wait(1.1f);
+		Assert.Equal(1, Count("interstitial shown by ChartBoost\n"));
 	}
 
 	[Fact]
