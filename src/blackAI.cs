@@ -108,7 +108,7 @@ public class blackAI : MonoBehaviour {
 			
 					// "none" entries leave the tile empty, so their share of arr sets how often a
 					// tile stays empty.
-					if (!(str == "none")) {
+					if (str != "none") {
 						
 						GameObject wll = (GameObject)Instantiate(Resources.Load(str));
 				

@@ -117,14 +117,12 @@ public class fruitAI : MonoBehaviour
 					tks.SetSprite(15);
 					tks.Build();
 				}
-				string val=tk.text;
 				// The score text is the score store; it must always hold a plain integer or
 				// int.Parse throws.
-				int n=int.Parse(val);
+				int n=int.Parse(tk.text);
 				// Example: 100 points at x3 adds 300.
 				n+=points*xRate;
-				string val2=n.ToString();
-				tk.text=val2;
+				tk.text=n.ToString();
 				tk.Commit();
 				Vector3 sc=life.transform.localScale;
 				sc.x+=health;
@@ -186,7 +184,7 @@ public class fruitAI : MonoBehaviour
 				}
 				if(type=="spider")
 				{
-					headAI.damageHeals+=(float)0.01;
+					headAI.damageHeals+=0.01f;
 					setYellow();
 					if(!gameDef.bLevelFailed)mi.onPlaySpider();
 				}
