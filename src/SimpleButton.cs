@@ -9,7 +9,7 @@ public class SimpleButton : MonoBehaviour {
 	/// <summary>
 	/// Counts failures between ads. It is static, so the count survives scene reloads.
 	/// </summary>
-	public static float dTime = 0;
+	public static float adCycle = 0;
 	// Use this for initialization
 	void Start () {
 		if (gameObject.name == "fonMenu") {
@@ -41,24 +41,24 @@ public class SimpleButton : MonoBehaviour {
 			// The cycle repeats every six failures. 0 shows the first ad and becomes 1, then 1, 2
 			// and 4, 5 are only stepped. 3 shows the second ad and becomes 4, and 5 wraps to 0. So
 			// an ad shows on failures 1, 4, 7 and so on.
-			if (dTime == 0 || dTime ==  3) {	
-				if (dTime == 0) {
-					dTime = 1;
+			if (adCycle == 0 || adCycle ==  3) {	
+				if (adCycle == 0) {
+					adCycle = 1;
 					aBtn.onRevMob();
 					
 				}
 				else {
-					dTime = 4;
+					adCycle = 4;
 					aBtn.onChartBoost();
 					aBtn.onShowAndroidChartBoost();
 				}
 			}
 			else {
-				if (dTime > 4) {
-					dTime = 0;
+				if (adCycle > 4) {
+					adCycle = 0;
 				}
 				else {
-					dTime++;
+					adCycle++;
 				}
 			}
 			

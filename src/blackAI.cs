@@ -27,7 +27,7 @@ public class blackAI : MonoBehaviour {
 	void Update () {
 		// Checks every fourth frame (d cycles 0 to 3) and never while a turn is locked.
 		if (UIControl.canRotate == true && d == 0) {
-			onUpdatePostion(UIControl.numPos);
+			onUpdatePosition(UIControl.numPos);
 		}
 		d++;
 		if (d > 3) {
@@ -38,7 +38,7 @@ public class blackAI : MonoBehaviour {
 	/// <summary>
 	/// num is the heading: 1 means +y, 2 means +x, 3 means -y, and any other value means -x.
 	/// </summary>
-	public void onUpdatePostion (int num) {
+	public void onUpdatePosition (int num) {
 		if (snake) {
 			if (num == 1) {
 				disY = snake.transform.position.y - gameObject.transform.position.y;

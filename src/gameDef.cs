@@ -57,11 +57,11 @@ public class gameDef : MonoBehaviour
 		objArray.Add("none");
 		objArray.Add("none");
 		
-		// Count and contents of arr must match objArray because creteField indexes arr by
+		// Count and contents of arr must match objArray because createField indexes arr by
 		// objArray.Count.
 		arr = objArray.ToArray( typeof( string ) ) as string[];
 		
-		creteField();
+		createField();
 		
 		Vector3 leftPos=Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.1f, Screen.height*0.1f, 0));
 		GameObject left=GameObject.Find("left");
@@ -79,19 +79,19 @@ public class gameDef : MonoBehaviour
 		pause.transform.position=pausePos;
 	}
 	
-	void creteField()
+	void createField()
 	{
-		bool localBool = true;
+		bool blackTile = true;
 		for (int i=0; i<colCub; i++)
 		{
 			// Toggling in both loops makes a checkerboard; with 14 rows each column starts on the
 			// opposite color of the previous one.
-			localBool=!localBool;
+			blackTile=!blackTile;
 			for (int j=0; j<colCub; j++)
 			{
-				localBool=!localBool;
+				blackTile=!blackTile;
 				GameObject cube;
-				if(!localBool)
+				if(!blackTile)
 				{
 					cube= (GameObject)Instantiate(Resources.Load("white"));
 					cube.tag = "black";
@@ -108,16 +108,16 @@ public class gameDef : MonoBehaviour
 				cube.AddComponent("blackAI");
 				blackAI bl=(blackAI)cube.GetComponent("blackAI");
 				
-				bool trgt=true;
+				bool farFromHead=true;
 				float dis=Vector3.Distance(head.transform.position, cube.transform.position);
 				// No object spawns within 2 units of the head so the snake does not start on a
 				// hazard.
-				if(dis<2)trgt=false;
+				if(dis<2)farFromHead=false;
 				// The int overload of Random.Range excludes its max, so the last "none" entry is
 				// never chosen; it only matters for spacing the odds.
 				int r=Random.Range(0, objArray.Count-1);
 				string nam=arr[r];
-				if((nam !="none") && trgt)
+				if((nam !="none") && farFromHead)
 				{
 					GameObject child = (GameObject)Instantiate(Resources.Load(nam));
 					Vector3 posit=cube.transform.position;

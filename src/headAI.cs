@@ -140,10 +140,10 @@ public class headAI : MonoBehaviour
 	void updateBlack()
 	{
 		GameObject[] blackObj=GameObject.FindGameObjectsWithTag("black");
-		foreach(GameObject blend in blackObj)
+		foreach(GameObject tile in blackObj)
 		{
-			blackAI blendai=(blackAI)blend.GetComponent("blackAI");
-			blendai.onUpdatePostion(UIControl.numPos);
+			blackAI tileai=(blackAI)tile.GetComponent("blackAI");
+			tileai.onUpdatePosition(UIControl.numPos);
 		}
 	}
 }

@@ -18,7 +18,7 @@ public class JobTests : IDisposable {
 		partAI.speed = 1;
 		fruitAI.xRate = 1;
 		MusicAI.mute = true;
-		SimpleButton.dTime = 0;
+		SimpleButton.adCycle = 0;
 		Console.SetOut(output);
 		Player.Boot();
 	}
