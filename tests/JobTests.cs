@@ -8,7 +8,7 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs of shared/JOBS.md, played through the example's scenes and taps.</summary>
+/// <summary>The game's jobs, played through the example's scenes and taps.</summary>
 public class JobTests : IDisposable {
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
@@ -60,7 +60,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J1_the_menu_shows_interstitials_a_second_after_it_opens () {
+	public void the_menu_shows_interstitials_a_second_after_it_opens () {
 		Player.Wait(0.9f);
 		Assert.Equal(0, Count("interstitial"));
 		Player.Wait(0.2f);
@@ -69,7 +69,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J2_play_loads_the_play_level_at_full_speed () {
+	public void play_loads_the_play_level_at_full_speed () {
 		Time.timeScale = 0;
 		Player.Tap("play");
 		Assert.Equal(1, Application.loadedLevel);
@@ -78,7 +78,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J3_new_game_builds_a_checkerboard_with_a_clear_start () {
+	public void new_game_builds_a_checkerboard_with_a_clear_start () {
 		Player.Tap("play");
 		Player.Tap("newGame");
 		GameObject[] tiles = GameObject.FindGameObjectsWithTag("black");
@@ -95,7 +95,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J4_countdown_then_life_drains () {
+	public void countdown_then_life_drains () {
 		Player.Tap("play");
 		Player.Tap("newGame");
 		partAI head = (partAI)Obj("part0").GetComponent("partAI");
@@ -113,7 +113,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J5_the_snake_moves_and_the_field_never_ends () {
+	public void the_snake_moves_and_the_field_never_ends () {
 		Start();
 		Vector3 start = Head;
 		Player.Wait(1);
@@ -124,7 +124,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J6_turns_wrap_and_turn_the_head_and_the_objects () {
+	public void turns_wrap_and_turn_the_head_and_the_objects () {
 		Start();
 		GameObject bush = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("bush"));
 		bush.tag = "obj";
@@ -144,7 +144,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J7_fruit_scores_by_streak_and_feeds_the_snake () {
+	public void fruit_scores_by_streak_and_feeds_the_snake () {
 		Start();
 		Obj("life").transform.localScale = new Vector3(0.5f, 1, 1);
 		GameObject apple = Meet("apple");
@@ -160,7 +160,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J8_hazards () {
+	public void hazards () {
 		Start();
 		Meet("spider");
 		Assert.Equal(0.06, headAI.damageHeals, 3);
@@ -184,7 +184,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J9_a_stone_fails_the_level_once () {
+	public void a_stone_fails_the_level_once () {
 		Start();
 		Meet("apple");
 		Meet("apple");
@@ -200,7 +200,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J10_the_failure_screen_posts_scores_counts_up_bonuses_and_shows_ads_on_failures_1_and_4 () {
+	public void the_failure_screen_posts_scores_counts_up_bonuses_and_shows_ads_on_failures_1_and_4 () {
 		Start();
 		Meet("apple");
 		Meet("apple");
@@ -238,7 +238,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J11_next_starts_over_and_menu_goes_back () {
+	public void next_starts_over_and_menu_goes_back () {
 		Start();
 		Player.Tap("right");
 		Fail();
@@ -255,7 +255,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J12_pause_and_resume () {
+	public void pause_and_resume () {
 		Start();
 		Transform panel = Obj("subMenu").transform.parent;
 		float y = panel.localPosition.y;
@@ -279,7 +279,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J13_the_sound_button_mutes_and_unmutes () {
+	public void the_sound_button_mutes_and_unmutes () {
 		tk2dSprite art = (tk2dSprite)Obj("sound").GetComponent("tk2dSprite");
 		Player.Tap("sound");
 		Assert.False(MusicAI.mute);
@@ -292,7 +292,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J14_the_info_panel_drops_in_and_goes_back () {
+	public void the_info_panel_drops_in_and_goes_back () {
 		Player.Tap("info");
 		Player.Wait(2.1f);
 		Assert.Equal(0.01, Obj("infoPodl").transform.position.y, 3);
@@ -302,7 +302,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J15_links_open () {
+	public void links_open () {
 		Player.Tap("facebook");
 		Player.Tap("heart");
 		Player.Tap("www");
@@ -312,7 +312,7 @@ public class JobTests : IDisposable {
 	}
 
 	[Fact]
-	public void J16_the_leaderboard_shows_the_posted_scores () {
+	public void the_leaderboard_shows_the_posted_scores () {
 		Start();
 		Fail();
 		Player.Tap("menu");
